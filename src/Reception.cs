@@ -666,7 +666,7 @@ namespace bps
                 using (var cmd = conn.CreateCommand())
                 {
                     cmd.CommandText =
-"select id  from reception "+" "+"where "+""+" ( B.name like '@STXT' or B.tel1 like '@TEL1' or B.tel2 like '@TEL2') order by id desc";
+"select A.id from reception A , customer B where A.kokyakunid = B.nid and ( B.name like @STXT or B.tel1 like @TEL1 or B.tel2 like @TEL2) order by A.id desc";
 
                     cmd.Parameters.Add(new SQLiteParameter("@STXT", "%" + stxt + "%"));
                     cmd.Parameters.Add(new SQLiteParameter("@TEL1", "%" + stxt + "%"));

@@ -53,6 +53,20 @@ namespace bps
         }
 
         [Fact]
+        public void TextSearchFindsVisitsByCustomerNameOrPhone()
+        {
+            Customer cs = new Customer(0, "やまだ", "山田花子", "", "", "女", "", "", "", "", "", "090-1111-2222", "", "", "", "", "", "", "", "", 0);
+            cs.Insert(db, false);
+            Uketuke(cs.Nid.ToString(), "2026/12/14").Insert(db);
+            Uketuke("999", "2026/12/14").Insert(db);
+            Reception rc = new Reception();
+
+            Assert.Single(rc.SearchId(db, "花子"));
+            Assert.Equal(rc.SearchId(db, "花子"), rc.SearchId(db, "1111"));
+            Assert.Empty(rc.SearchId(db, "鈴木"));
+        }
+
+        [Fact]
         public void TableExistsOnlyAfterTheFirstInsert()
         {
             Database d = new Database(db);
