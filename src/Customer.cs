@@ -500,8 +500,7 @@ namespace bps
         }
         /// <summary>
         /// Loads the row whose nid matches this object's nid into the fields, without raising
-        /// PropertyChanged. If no row matches, the fields keep their values. kubun is not read
-        /// here.
+        /// PropertyChanged. If no row matches, the fields keep their values.
         /// </summary>
         public void SearchCs(string db_file)
         {
@@ -534,6 +533,7 @@ namespace bps
                                 tel2 = reader["tel2"].ToString();
                                 email = reader["email"].ToString();
                                 raitenyotei = reader["raitenyotei"].ToString();
+                                kubun = reader["kubun"].ToString();
                                 try
                                 {
                                     // tanjobi is parsed with the current culture and stored as
