@@ -24,14 +24,16 @@ namespace bps
         [Fact]
         public void InsertKeepsATypedIdOrTakesTheNextAndSearchCsReadsItBack()
         {
-            Customer kept = Toroku(41, "佐藤", "1000001", true);
+            Customer first = Toroku(7, "田中", "1000003", false);
+            Toroku(41, "佐藤", "1000001", true);
             Customer next = Toroku(7, "鈴木", "1000002", false);
 
             Customer cs = new Customer();
             cs.Nid = next.Nid;
             cs.SearchCs(db);
 
-            Assert.NotEqual(kept.Nid, next.Nid);
+            Assert.Equal(new[] { 1, 41, 42 }, new Customer("").SearchP(db).Select(c => c.Id));
+            Assert.Equal(first.Nid + 2, next.Nid);
             Assert.Equal(42, cs.Id);
             Assert.Equal("鈴木", cs.Name);
             Assert.Equal("1990/05/03", cs.Tanjobi);
