@@ -122,7 +122,7 @@ namespace bps
         /// <summary>
         /// Daily totals. Reception rows are read in date order, and a summary row is emitted
         /// whenever raitenbi changes, plus one final row for the last date. Grouping depends on
-        /// rows with the same date arriving together. Only the ranged query orders by raitenbi.
+        /// rows with the same date arriving together, so both queries order by raitenbi.
         /// </summary>
         public ObservableCollection<Shukei> Search(string db_file, string from, string to)
         {
@@ -148,7 +148,7 @@ namespace bps
                     // still takes the ranged branch, with that bound compared as an empty string.
                     if (from == "" && to == "")
                     {
-                        cmd.CommandText = "select * from reception " ;
+                        cmd.CommandText = "select * from reception order by raitenbi";
                     }
                     else
                     {
@@ -292,7 +292,7 @@ namespace bps
                 {
                     if (from == "" && to == "")
                     {
-                        cmd.CommandText = "select * from reception where tanto = @TANTO";
+                        cmd.CommandText = "select * from reception where tanto = @TANTO order by raitenbi";
                     }
                     else
                     {
@@ -413,7 +413,7 @@ namespace bps
                 {
                     if (from == "" && to == "")
                     {
-                        cmd.CommandText = "select * from reception ";
+                        cmd.CommandText = "select * from reception order by raitenbi";
                     }
                     else
                     {
