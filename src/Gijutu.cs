@@ -112,16 +112,11 @@ namespace bps
                                 // A non-numeric or missing id becomes 0 rather than failing the
                                 // read.
                                 int _gijutu_id; int.TryParse(rd["id"].ToString(), out _gijutu_id);
-                                // These are assignments to this instance's own fields, not named
-                                // arguments: each row overwrites the caller's id, gijutunaiyo,
-                                // gijutunaiyok and bango before the new object is built from the
-                                // same values, so after the loop the instance holds the last row
-                                // read.
                                 an.Add(new Gijutu
-                                (id = _gijutu_id,
-                                gijutunaiyo = rd["gijutunaiyo"].ToString(),
-                                gijutunaiyok = rd["gijutunaiyok"].ToString(),
-                                bango = rd["bango"].ToString() ));
+                                (_id: _gijutu_id,
+                                _gijutunaiyo: rd["gijutunaiyo"].ToString(),
+                                _gijutunaiyok: rd["gijutunaiyok"].ToString(),
+                                _bango: rd["bango"].ToString() ));
                             }
                         }
                     }

@@ -311,20 +311,20 @@ namespace bps
                                 int.TryParse(reader["id"].ToString(), out intUid);
                                 reception.Add(
                                     new Reception(
-                                        id = intUid,
-                                        kokyakunid = reader["kokyakunid"].ToString(),
-                                        raitenbi = reader["raitenbi"].ToString(),
-                                        nimotsu = reader["nimotsu"].ToString(),
-                                        simei = reader["simei"].ToString(),
-                                        tanto = reader["tanto"].ToString(),
-                                        raitenjikoku = reader["raitenjikoku"].ToString(),
-                                        taitenjikoku = reader["taitenjikoku"].ToString(),
-                                        shiharai = reader["shiharai"].ToString(),
-                                        gijutunaiyo = reader["gijutunaiyo"].ToString(),
-                                        gijutunaiyok = reader["gijutunaiyok"].ToString(),
-                                        shohinnaiyo = reader["shohinnaiyo"].ToString(),
-                                        shohinnaiyok = reader["shohinnaiyok"].ToString(),
-                                        shohinnaiyot = reader["shohinnaiyot"].ToString()
+                                        _id: intUid,
+                                        _kokyakunid: reader["kokyakunid"].ToString(),
+                                        _raitenbi: reader["raitenbi"].ToString(),
+                                        _nimotsu: reader["nimotsu"].ToString(),
+                                        _simei: reader["simei"].ToString(),
+                                        _tanto: reader["tanto"].ToString(),
+                                        _raitenjikoku: reader["raitenjikoku"].ToString(),
+                                        _taitenjikoku: reader["taitenjikoku"].ToString(),
+                                        _shiharai: reader["shiharai"].ToString(),
+                                        _gijutunaiyo: reader["gijutunaiyo"].ToString(),
+                                        _gijutunaiyok: reader["gijutunaiyok"].ToString(),
+                                        _shohinnaiyo: reader["shohinnaiyo"].ToString(),
+                                        _shohinnaiyok: reader["shohinnaiyok"].ToString(),
+                                        _shohinnaiyot: reader["shohinnaiyot"].ToString()
 
 
                                     )
@@ -367,20 +367,20 @@ namespace bps
                                 int intUid;
                                 int.TryParse(reader["id"].ToString(), out intUid);
                                 Reception r1 = new Reception(
-                                        id = intUid,
-                                        kokyakunid = reader["kokyakunid"].ToString(),
-                                        raitenbi = reader["raitenbi"].ToString(),
-                                        nimotsu = reader["nimotsu"].ToString(),
-                                        simei = reader["simei"].ToString(),
-                                        tanto = reader["tanto"].ToString(),
-                                        raitenjikoku = reader["raitenjikoku"].ToString(),
-                                        taitenjikoku = reader["taitenjikoku"].ToString(),
-                                        shiharai = reader["shiharai"].ToString(),
-                                        gijutunaiyo = reader["gijutunaiyo"].ToString(),
-                                        gijutunaiyok = reader["gijutunaiyok"].ToString(),
-                                        shohinnaiyo = reader["shohinnaiyo"].ToString(),
-                                        shohinnaiyok = reader["shohinnaiyok"].ToString(),
-                                        shohinnaiyot = reader["shohinnaiyot"].ToString()
+                                        _id: intUid,
+                                        _kokyakunid: reader["kokyakunid"].ToString(),
+                                        _raitenbi: reader["raitenbi"].ToString(),
+                                        _nimotsu: reader["nimotsu"].ToString(),
+                                        _simei: reader["simei"].ToString(),
+                                        _tanto: reader["tanto"].ToString(),
+                                        _raitenjikoku: reader["raitenjikoku"].ToString(),
+                                        _taitenjikoku: reader["taitenjikoku"].ToString(),
+                                        _shiharai: reader["shiharai"].ToString(),
+                                        _gijutunaiyo: reader["gijutunaiyo"].ToString(),
+                                        _gijutunaiyok: reader["gijutunaiyok"].ToString(),
+                                        _shohinnaiyo: reader["shohinnaiyo"].ToString(),
+                                        _shohinnaiyok: reader["shohinnaiyok"].ToString(),
+                                        _shohinnaiyot: reader["shohinnaiyot"].ToString()
                                     );
                                 // These customer fields are not constructor parameters, so they
                                 // are set after construction.
@@ -431,20 +431,20 @@ namespace bps
                                 int intUid;
                                 int.TryParse(reader["id"].ToString(), out intUid);
                                 Reception r1 = new Reception(
-                                        id = intUid,
-                                        kokyakunid = reader["kokyakunid"].ToString(),
-                                        raitenbi = reader["raitenbi"].ToString(),
-                                        nimotsu = reader["nimotsu"].ToString(),
-                                        simei = reader["simei"].ToString(),
-                                        tanto = reader["tanto"].ToString(),
-                                        raitenjikoku = reader["raitenjikoku"].ToString(),
-                                        taitenjikoku = reader["taitenjikoku"].ToString(),
-                                        shiharai = reader["shiharai"].ToString(),
-                                        gijutunaiyo = reader["gijutunaiyo"].ToString(),
-                                        gijutunaiyok = reader["gijutunaiyok"].ToString(),
-                                        shohinnaiyo = reader["shohinnaiyo"].ToString(),
-                                        shohinnaiyok = reader["shohinnaiyok"].ToString(),
-                                        shohinnaiyot = reader["shohinnaiyot"].ToString()
+                                        _id: intUid,
+                                        _kokyakunid: reader["kokyakunid"].ToString(),
+                                        _raitenbi: reader["raitenbi"].ToString(),
+                                        _nimotsu: reader["nimotsu"].ToString(),
+                                        _simei: reader["simei"].ToString(),
+                                        _tanto: reader["tanto"].ToString(),
+                                        _raitenjikoku: reader["raitenjikoku"].ToString(),
+                                        _taitenjikoku: reader["taitenjikoku"].ToString(),
+                                        _shiharai: reader["shiharai"].ToString(),
+                                        _gijutunaiyo: reader["gijutunaiyo"].ToString(),
+                                        _gijutunaiyok: reader["gijutunaiyok"].ToString(),
+                                        _shohinnaiyo: reader["shohinnaiyo"].ToString(),
+                                        _shohinnaiyok: reader["shohinnaiyok"].ToString(),
+                                        _shohinnaiyot: reader["shohinnaiyot"].ToString()
                                     );
                                 r1.namek = reader["name"].ToString();
                                 r1.huriganak = reader["hurigana"].ToString();
@@ -483,12 +483,12 @@ namespace bps
                             this.kokyakunid = reader["kokyakunid"].ToString();
                             try
                             {
-                                // The customer lookup always reads the file bps.db, whatever
-                                // db_file was passed.
                                 Customer c1 = new Customer();
                                 // int.Parse throws on a non-numeric kokyakunid. The catch below
                                 // then leaves the customer fields unset and blanks the age.
                                 c1.Nid = int.Parse(this.Kokyakunid);
+                                // The customer lookup always reads the file bps.db, whatever
+                                // db_file was passed.
                                 c1.SearchCs("bps.db");
                                 this.namek = c1.Name;
                                 this.huriganak = c1.Hurigana;

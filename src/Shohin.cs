@@ -185,10 +185,10 @@ namespace bps
                                 // A non-numeric id becomes 0 instead of throwing.
                                 int.TryParse(data_reader["id"].ToString(), out m_id);
                                 code_m.Add(new Shohin(
-                                    id = m_id,
-                                    shohinnaiyo = data_reader["shohinnaiyo"].ToString(),
-                                    shohinnaiyot = data_reader["shohinnaiyot"].ToString(),
-                                    bango = data_reader["bango"].ToString())
+                                    _id: m_id,
+                                    _shohinnaiyo: data_reader["shohinnaiyo"].ToString(),
+                                    _shohinnaiyot: data_reader["shohinnaiyot"].ToString(),
+                                    _bango: data_reader["bango"].ToString())
                                     );
                             }
 

@@ -157,10 +157,7 @@ namespace bps
                             while (reader.Read())
                             {
                                 int.TryParse(reader["tid"].ToString(), out id);
-                                // The arguments also assign tid and tname on this instance, so
-                                // after the loop this object holds the values of the last row
-                                // read.
-                                ObsTantoList.Add(new Tanto(tid = id, tname = reader["tname"].ToString()));
+                                ObsTantoList.Add(new Tanto(_tid: id, _tname: reader["tname"].ToString()));
                             }
                         }
                     }

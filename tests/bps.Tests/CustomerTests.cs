@@ -77,6 +77,7 @@ namespace bps
             Assert.Equal(new[] { 2, 1 }, cs.Search(db, "1", "2").Select(c => c.Id));
             Assert.Equal(new[] { 2, 3 }, cs.SearchP(db, "2", "3").Select(c => c.Id));
             Assert.Equal(new[] { 3, 2 }, cs.Search(db, "2").Select(c => c.Id));
+            Assert.Equal(0, cs.Id);
         }
 
         [Fact]

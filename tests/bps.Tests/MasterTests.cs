@@ -47,6 +47,12 @@ namespace bps
             Assert.Equal("1500", s.Shohinnaiyot);
             Assert.Empty(new Gijutu().SearchAll(db, "2"));
             Assert.Empty(new Shohin().SearchAll(db, "2"));
+            Gijutu shown = new Gijutu(5, "パーマ", "8000", "2");
+            shown.SearchAll(db, "1");
+            Assert.Equal("パーマ", shown.Gijutunaiyo);
+            Shohin shownS = new Shohin(5, "トリートメント", "2000", "2");
+            shownS.SearchAll(db, "1");
+            Assert.Equal("トリートメント", shownS.Shohinnaiyo);
 
             g.Del(db, g.Id);
             s.Del(db, s.Id);
