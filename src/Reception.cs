@@ -355,7 +355,7 @@ namespace bps
                 using (var cmd = conn.CreateCommand())
                 {
                     cmd.CommandText =
-                            "select kokyakunid,name,hurigana,seibetu,B.id,raitenbi,raitenyotei,nimotsu,simei,tanto,raitenjikoku,taitenjikoku,shiharai,gijutunaiyo,gijutunaiyok,shohinnaiyo,shohinnaiyok,shohinnaiyot from reception A , customer B where A.kokyakunid = B.nid order by A.id desc";
+                            "select kokyakunid,name,hurigana,seibetu,A.id,B.id as kokyakuid,raitenbi,raitenyotei,nimotsu,simei,tanto,raitenjikoku,taitenjikoku,shiharai,gijutunaiyo,gijutunaiyok,shohinnaiyo,shohinnaiyok,shohinnaiyot from reception A , customer B where A.kokyakunid = B.nid order by A.id desc";
 
                     cmd.Prepare();
                     try
@@ -387,9 +387,7 @@ namespace bps
                                 r1.namek = reader["name"].ToString();
                                 r1.huriganak = reader["hurigana"].ToString();
                                 r1.seibetuk = reader["seibetu"].ToString();
-                                // Here "id" is the customer table's id, because the select list
-                                // has B.id and no reception id.
-                                r1.kokyakuid = reader["id"].ToString();
+                                r1.kokyakuid = reader["kokyakuid"].ToString();
                                 reception.Add(r1);
                             }
                         }
@@ -416,7 +414,7 @@ namespace bps
                 using (var cmd = conn.CreateCommand())
                 {
                     cmd.CommandText =
-                            "select kokyakunid,name,hurigana,seibetu,B.id,raitenbi,raitenyotei,nimotsu,simei,tanto,raitenjikoku,taitenjikoku,shiharai,gijutunaiyo,gijutunaiyok,shohinnaiyo,shohinnaiyok,shohinnaiyot from reception A , customer B where A.kokyakunid = B.nid and raitenbi>= @FR and raitenbi<= @TO order by A.id desc";
+                            "select kokyakunid,name,hurigana,seibetu,A.id,B.id as kokyakuid,raitenbi,raitenyotei,nimotsu,simei,tanto,raitenjikoku,taitenjikoku,shiharai,gijutunaiyo,gijutunaiyok,shohinnaiyo,shohinnaiyok,shohinnaiyot from reception A , customer B where A.kokyakunid = B.nid and raitenbi>= @FR and raitenbi<= @TO order by A.id desc";
 
                     cmd.Parameters.Add(new SQLiteParameter("@FR", fr));
                     cmd.Parameters.Add(new SQLiteParameter("@TO", to));
@@ -449,7 +447,7 @@ namespace bps
                                 r1.namek = reader["name"].ToString();
                                 r1.huriganak = reader["hurigana"].ToString();
                                 r1.seibetuk = reader["seibetu"].ToString();
-                                r1.kokyakuid = reader["id"].ToString();
+                                r1.kokyakuid = reader["kokyakuid"].ToString();
                                 reception.Add(r1);
                             }
                         }
@@ -487,9 +485,7 @@ namespace bps
                                 // int.Parse throws on a non-numeric kokyakunid. The catch below
                                 // then leaves the customer fields unset and blanks the age.
                                 c1.Nid = int.Parse(this.Kokyakunid);
-                                // The customer lookup always reads the file bps.db, whatever
-                                // db_file was passed.
-                                c1.SearchCs("bps.db");
+                                c1.SearchCs(db_file);
                                 this.namek = c1.Name;
                                 this.huriganak = c1.Hurigana;
                                 this.seibetuk = c1.Seibetu;
