@@ -594,9 +594,7 @@ namespace bps
                         command.Parameters.Add(new SQLiteParameter("@NAME", "%" + srch + "%"));
                         command.Parameters.Add(new SQLiteParameter("@SHOKUGYO", "%" + srch + "%"));
                         command.Parameters.Add(new SQLiteParameter("@SHUMI", "%" + srch + "%"));
-                        // seibetu is bound without wildcards, so it matches only when the whole
-                        // value equals the search text (LIKE ignores ASCII case).
-                        command.Parameters.Add(new SQLiteParameter("@SEIBETU", srch));
+                        command.Parameters.Add(new SQLiteParameter("@SEIBETU", "%" + srch + "%"));
                         command.Parameters.Add(new SQLiteParameter("@RAITENDOKI", "%" + srch + "%"));
                         command.Parameters.Add(new SQLiteParameter("@JUSHO1", "%" + srch + "%"));
                         command.Parameters.Add(new SQLiteParameter("@JUSHO2", "%" + srch + "%"));
@@ -715,10 +713,8 @@ namespace bps
                         command.Parameters.Add(new SQLiteParameter("@TEL2", "%" + srch + "%"));
                         command.Parameters.Add(new SQLiteParameter("@EMAIL", "%" + srch + "%"));
                         command.Parameters.Add(new SQLiteParameter("@BIKO", "%" + srch + "%"));
-                        // yobi1 and yobi2 are bound without wildcards here, so they match only on
-                        // the whole value.
-                        command.Parameters.Add(new SQLiteParameter("@YOBI1", srch));
-                        command.Parameters.Add(new SQLiteParameter("@YOBI2", srch));
+                        command.Parameters.Add(new SQLiteParameter("@YOBI1", "%" + srch + "%"));
+                        command.Parameters.Add(new SQLiteParameter("@YOBI2", "%" + srch + "%"));
                     }
                     command.Prepare();
                     try
@@ -808,9 +804,8 @@ namespace bps
                         command.Parameters.Add(new SQLiteParameter("@TEL2", "%" + srch + "%"));
                         command.Parameters.Add(new SQLiteParameter("@EMAIL", "%" + srch + "%"));
                         command.Parameters.Add(new SQLiteParameter("@BIKO", "%" + srch + "%"));
-                        // As in Search, yobi1 and yobi2 match only on the whole value.
-                        command.Parameters.Add(new SQLiteParameter("@YOBI1", srch));
-                        command.Parameters.Add(new SQLiteParameter("@YOBI2", srch));
+                        command.Parameters.Add(new SQLiteParameter("@YOBI1", "%" + srch + "%"));
+                        command.Parameters.Add(new SQLiteParameter("@YOBI2", "%" + srch + "%"));
                     }
                     command.Prepare();
                     try
