@@ -1242,6 +1242,12 @@ namespace bps
                 case "name":
                     this.name = data;
                     break;
+                case "shokugyo":
+                    this.shokugyo = data;
+                    break;
+                case "shumi":
+                    this.shumi = data;
+                    break;
                 case "seibetu":
                     this.seibetu = data;
                     break;
@@ -1315,7 +1321,7 @@ namespace bps
                         command.ExecuteNonQuery();
                         // The field is set only after the row is written, and it is set directly,
                         // so no PropertyChanged is raised. Columns with no case in MemberUpdate
-                        // (id, nid, shokugyo, shumi) change in the database but not in this
+                        // (id, nid) change in the database but not in this
                         // object.
                         MemberUpdate(cname, data);
                     }
