@@ -240,9 +240,7 @@ namespace bps
                                 raitenbiPrev = data_reader["raitenbi"].ToString();
                             }
 
-                            // The last group is only flushed here. This row is always added, even
-                            // when no rows were read. In that case it holds zero totals, an empty
-                            // date and a zero customer count.
+                            // The last group is only flushed here, and only when rows were read.
                             Shukei c0 = new Shukei();
                             c0.gijutuuriage = gijutuuriage.ToString();
                             c0.shohinuriage = shohinuriage.ToString();
@@ -252,7 +250,7 @@ namespace bps
 
                             c0.kyakusu = kyakusu.ToString();
                             c0.kyakutanka = Math.Round(uriageprev / kyakusu).ToString();//小計÷客数
-                            code_m.Add(c0);
+                            if (cnt > 0) code_m.Add(c0);
                         }
 
                     }
@@ -372,7 +370,7 @@ namespace bps
 
                             c0.kyakusu = kyakusu.ToString();
                             c0.kyakutanka = Math.Round(uriageprev / kyakusu).ToString();
-                            code_m.Add(c0);
+                            if (cnt > 0) code_m.Add(c0);
                         }
 
                     }
@@ -496,7 +494,7 @@ namespace bps
 
                             c0.kyakusu = kyakusu.ToString();
                             c0.kyakutanka = Math.Round(uriageprev / kyakusu).ToString();
-                            code_m.Add(c0);
+                            if (cnt > 0) code_m.Add(c0);
                         }
 
                     }
