@@ -464,7 +464,7 @@ namespace bps
         /// </summary>
         private string Maxidp1(string db_file)
         {
-            string tid = "";
+            string nextId = "";
             using (SQLiteConnection cnn = new SQLiteConnection("Data Source=" + db_file))
             {
                 cnn.Open();
@@ -480,23 +480,23 @@ namespace bps
                             {
                                 try
                                 {
-                                    tid = (IntParser.intParse(reader["max(id)"].ToString()) + 1).ToString();
+                                    nextId = (IntParser.intParse(reader["max(id)"].ToString()) + 1).ToString();
                                 }
                                 catch (Exception ex)
                                 {
-                                    tid = "1";
+                                    nextId = "1";
                                 }
                             }
                         }
                     }
                     catch (Exception ex)
                     {
-                        tid = "1";
+                        nextId = "1";
                     }
                 }
                 cnn.Close();
             }
-            return tid;
+            return nextId;
         }
         /// <summary>
         /// Loads the row whose nid matches this object's nid into the fields, without raising
@@ -678,7 +678,7 @@ namespace bps
         /// </summary>
         public ObservableCollection<Customer> Search(string db_file)
         {
-            ObservableCollection<Customer> patientList = new ObservableCollection<Customer>();
+            ObservableCollection<Customer> customerList = new ObservableCollection<Customer>();
 
             using (SQLiteConnection cnn = new SQLiteConnection("Data Source=" + db_file))
             {
@@ -729,7 +729,7 @@ namespace bps
                                 int nid;
                                 int.TryParse(reader["nid"].ToString(), out nid);
 
-                                patientList.Add( new Customer(_id: id,
+                                customerList.Add( new Customer(_id: id,
                                                             _hurigana: reader["hurigana"].ToString(),
                                                             _name: reader["name"].ToString(),
                                                             _shokugyo: reader["shokugyo"].ToString(),
@@ -761,7 +761,7 @@ namespace bps
                 }
                 cnn.Close();
             }
-            return patientList;
+            return customerList;
         }
 
         /// <summary>
@@ -769,7 +769,7 @@ namespace bps
         /// </summary>
         public ObservableCollection<Customer> SearchP(string db_file)
         {
-            ObservableCollection<Customer> patientList = new ObservableCollection<Customer>();
+            ObservableCollection<Customer> customerList = new ObservableCollection<Customer>();
 
             using (SQLiteConnection cnn = new SQLiteConnection("Data Source=" + db_file))
             {
@@ -820,7 +820,7 @@ namespace bps
                                 int nid;
                                 int.TryParse(reader["nid"].ToString(), out nid);
 
-                                patientList.Add(new Customer(_id: id,
+                                customerList.Add(new Customer(_id: id,
                                                             _hurigana: reader["hurigana"].ToString(),
                                                             _name: reader["name"].ToString(),
                                                             _shokugyo: reader["shokugyo"].ToString(),
@@ -852,7 +852,7 @@ namespace bps
                 }
                 cnn.Close();
             }
-            return patientList;
+            return customerList;
         }
 
         /// <summary>
@@ -861,7 +861,7 @@ namespace bps
         /// </summary>
         public ObservableCollection<Customer> Search(string db_file, string from, string to)
         {
-            ObservableCollection<Customer> patientList = new ObservableCollection<Customer>();
+            ObservableCollection<Customer> customerList = new ObservableCollection<Customer>();
 
             using (SQLiteConnection cnn = new SQLiteConnection("Data Source=" + db_file))
             {
@@ -885,7 +885,7 @@ namespace bps
                                 int nid;
                                 int.TryParse(reader["nid"].ToString(), out nid);
 
-                                patientList.Add(new Customer(_id: id,
+                                customerList.Add(new Customer(_id: id,
                                                             _hurigana: reader["hurigana"].ToString(),
                                                             _name: reader["name"].ToString(),
                                                             _shokugyo: reader["shokugyo"].ToString(),
@@ -917,7 +917,7 @@ namespace bps
                 }
                 cnn.Close();
             }
-            return patientList;
+            return customerList;
         }
 
         /// <summary>
@@ -925,7 +925,7 @@ namespace bps
         /// </summary>
         public ObservableCollection<Customer> Search(string db_file, string maxyomitori)
         {
-            ObservableCollection<Customer> patientList = new ObservableCollection<Customer>();
+            ObservableCollection<Customer> customerList = new ObservableCollection<Customer>();
 
             using (SQLiteConnection cnn = new SQLiteConnection("Data Source=" + db_file))
             {
@@ -948,7 +948,7 @@ namespace bps
                                 int nid;
                                 int.TryParse(reader["nid"].ToString(), out nid);
 
-                                patientList.Add(new Customer(_id: id,
+                                customerList.Add(new Customer(_id: id,
                                                             _hurigana: reader["hurigana"].ToString(),
                                                             _name: reader["name"].ToString(),
                                                             _shokugyo: reader["shokugyo"].ToString(),
@@ -980,7 +980,7 @@ namespace bps
                 }
                 cnn.Close();
             }
-            return patientList;
+            return customerList;
         }
 
         /// <summary>
@@ -988,7 +988,7 @@ namespace bps
         /// </summary>
         public ObservableCollection<Customer> SearchP(string db_file, string from, string to)
         {
-            ObservableCollection<Customer> patientList = new ObservableCollection<Customer>();
+            ObservableCollection<Customer> customerList = new ObservableCollection<Customer>();
 
             using (SQLiteConnection cnn = new SQLiteConnection("Data Source=" + db_file))
             {
@@ -1012,7 +1012,7 @@ namespace bps
                                 int nid;
                                 int.TryParse(reader["nid"].ToString(), out nid);
 
-                                patientList.Add(new Customer(
+                                customerList.Add(new Customer(
                                                              _id: id,
                                                              _hurigana: reader["hurigana"].ToString(),
                                                              _name: reader["name"].ToString(),
@@ -1045,7 +1045,7 @@ namespace bps
                 }
                 cnn.Close();
             }
-            return patientList;
+            return customerList;
         }
 
         /// <summary>
@@ -1055,7 +1055,7 @@ namespace bps
         /// </summary>
         public ObservableCollection<Customer> SearchKikan(string db_file, string from, string to)
         {
-            ObservableCollection<Customer> patientList = new ObservableCollection<Customer>();
+            ObservableCollection<Customer> customerList = new ObservableCollection<Customer>();
 
             using (SQLiteConnection cnn = new SQLiteConnection("Data Source=" + db_file))
             {
@@ -1081,7 +1081,7 @@ namespace bps
                                 int nid;
                                 int.TryParse(reader["nid"].ToString(), out nid);
 
-                                patientList.Add(new Customer(
+                                customerList.Add(new Customer(
                                                              _id: id,
                                                              _hurigana: reader["hurigana"].ToString(),
                                                              _name: reader["name"].ToString(),
@@ -1114,14 +1114,14 @@ namespace bps
                 }
                 cnn.Close();
             }
-            return patientList;
+            return customerList;
         }
         /// <summary>
         /// Same as SearchKikan, but ordered by id.
         /// </summary>
         public ObservableCollection<Customer> SearchKikanP(string db_file, string from, string to)
         {
-            ObservableCollection<Customer> patientList = new ObservableCollection<Customer>();
+            ObservableCollection<Customer> customerList = new ObservableCollection<Customer>();
 
             using (SQLiteConnection cnn = new SQLiteConnection("Data Source=" + db_file))
             {
@@ -1145,7 +1145,7 @@ namespace bps
                                 int nid;
                                 int.TryParse(reader["nid"].ToString(), out nid);
 
-                                patientList.Add(new Customer(
+                                customerList.Add(new Customer(
                                                              _id: id,
                                                              _hurigana: reader["hurigana"].ToString(),
                                                              _name: reader["name"].ToString(),
@@ -1178,7 +1178,7 @@ namespace bps
                 }
                 cnn.Close();
             }
-            return patientList;
+            return customerList;
         }
 
         /// <summary>

@@ -43,10 +43,10 @@ namespace bps
         /// </summary>
         public void Insert(string db_file)
         {
-            var tank = new Database(db_file);
+            var db = new Database(db_file);
             // File.Exists is checked first so tableExists is not the call that creates a missing
             // file.
-            if (!File.Exists(db_file) || !(tank.tableExists("gijutu")))
+            if (!File.Exists(db_file) || !(db.tableExists("gijutu")))
             {
                 using (var con = new SQLiteConnection("Data Source=" + db_file))
                 {
@@ -91,7 +91,7 @@ namespace bps
         //全件検索ぞ
         public ObservableCollection<Gijutu> SearchAll(string db_file, string bango)
         {
-            ObservableCollection<Gijutu> an = new ObservableCollection<Gijutu>();
+            ObservableCollection<Gijutu> gijutuList = new ObservableCollection<Gijutu>();
 
             using (var con = new SQLiteConnection("Data Source=" + db_file))
             {
@@ -112,7 +112,7 @@ namespace bps
                                 // A non-numeric or missing id becomes 0 rather than failing the
                                 // read.
                                 int _gijutu_id; int.TryParse(rd["id"].ToString(), out _gijutu_id);
-                                an.Add(new Gijutu
+                                gijutuList.Add(new Gijutu
                                 (_id: _gijutu_id,
                                 _gijutunaiyo: rd["gijutunaiyo"].ToString(),
                                 _gijutunaiyok: rd["gijutunaiyok"].ToString(),
@@ -128,7 +128,7 @@ namespace bps
 
                 con.Close();
             }
-            return an;
+            return gijutuList;
         }
 
 

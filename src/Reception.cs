@@ -493,14 +493,14 @@ namespace bps
                                 this.raitenyotei = c1.Raitenyotei;
                                 // Tanjobi is expected as year/month/day separated by '/'. Fewer
                                 // than three parts, or an invalid day, throws into the catch.
-                                string[] aaa = c1.Tanjobi.Split('/');
-                                DateTime dt1 = new DateTime(IntParser.intParse(aaa[0]), IntParser.intParse(aaa[1]), IntParser.intParse(aaa[2]));// 生年月日
-                                DateTime St = DateTime.Now; //現在時刻取得
+                                string[] ymd = c1.Tanjobi.Split('/');
+                                DateTime dt1 = new DateTime(IntParser.intParse(ymd[0]), IntParser.intParse(ymd[1]), IntParser.intParse(ymd[2]));// 生年月日
+                                DateTime now = DateTime.Now; //現在時刻取得
                                 // Counts whole years. The count drops by one when this year's
                                 // birthday is still ahead. Someone born in December is 29, not 30,
                                 // in June of the thirtieth year.
-                                int iAge = St.Year - dt1.Year; //年を求める
-                                if (dt1 > St.AddYears(iAge * -1)) iAge--; //年齢を求める
+                                int iAge = now.Year - dt1.Year; //年を求める
+                                if (dt1 > now.AddYears(iAge * -1)) iAge--; //年齢を求める
                                 this.nenrei = iAge.ToString();    //年齢表示
                             }catch(Exception e)
                             {
@@ -514,8 +514,8 @@ namespace bps
                                 // 30-day month plus 10 gives day 5 of the next month. If the date
                                 // or the day count does not parse, raitenyoteibi keeps its
                                 // previous value.
-                                string[] aaa = this.raitenbi.Split('/');
-                                DateTime dt1 = new DateTime(IntParser.intParse(aaa[0]), IntParser.intParse(aaa[1]), IntParser.intParse(aaa[2]));// 来店日
+                                string[] ymd = this.raitenbi.Split('/');
+                                DateTime dt1 = new DateTime(IntParser.intParse(ymd[0]), IntParser.intParse(ymd[1]), IntParser.intParse(ymd[2]));// 来店日
                                 // raitenyotei comes from the customer lookup above, so it is unset
                                 // when that lookup failed.
                                 DateTime dt2 = dt1.AddDays(IntParser.intParse(this.raitenyotei));
@@ -536,8 +536,8 @@ namespace bps
                                 // 01:25. Seconds are ignored.
                                 string[] sArray = this.raitenjikoku.Split(':');
                                 TimeSpan ts1 = new TimeSpan(IntParser.intParse(sArray[0]), IntParser.intParse(sArray[1]), 0);
-                                string[] Array = this.taitenjikoku.Split(':');
-                                TimeSpan ts2 = new TimeSpan(IntParser.intParse(Array[0]), IntParser.intParse(Array[1]), 0);
+                                string[] tArray = this.taitenjikoku.Split(':');
+                                TimeSpan ts2 = new TimeSpan(IntParser.intParse(tArray[0]), IntParser.intParse(tArray[1]), 0);
                                 TimeSpan ts3 = ts2 - ts1;//ts3は時分を抜き出して時間差分だけを取得
                                 // The "hh" custom format shows only the hours part of the
                                 // TimeSpan, so a stay of 24 hours or more loses the days part.
