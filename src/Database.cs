@@ -34,7 +34,7 @@ namespace bps
                         {
                             // Reads the column by its literal header "count(*)"; changing the
                             // select expression without an alias breaks this lookup.
-                            dbr = bps.IntParser.intParse(rd["count(*)"].ToString()) > 0 ? true : false;
+                            dbr = bps.IntParser.intParse(rd["count(*)"].ToString()) > 0;
                         }
                     }
                 }

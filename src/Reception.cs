@@ -804,7 +804,7 @@ namespace bps
                         {
                             // The error is only shown. The transaction is still committed, and
                             // with nothing deleted the database stays unchanged.
-                            MessageBox.Show(start+"~"+end+":エラー"+e.Message.ToString());
+                            MessageBox.Show(start+"~"+end+":エラー"+e.Message);
                         }
                     }
                     transaction.Commit();

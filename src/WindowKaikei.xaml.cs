@@ -32,14 +32,14 @@ namespace bps
 
            Okaikei s = new Okaikei();
 
-            if (Mwx.textBox23.Text.ToString() != "")
+            if (Mwx.textBox23.Text != "")
             {   //---------顧客ID--------------
-                s.Id = IntParser.intParse(Mwx.textBox23.Text.ToString());
+                s.Id = IntParser.intParse(Mwx.textBox23.Text);
 
             }
             try
             {
-                s.Name = Mwx.comboBoxUname.Text.ToString();
+                s.Name = Mwx.comboBoxUname.Text;
             }
             catch (Exception)
             {
@@ -47,19 +47,19 @@ namespace bps
             }
 
             //---------技術売上--------------               
-            string[] gz = new string[] { Mwx.textBox27.Text.ToString(), Mwx.textBox28.Text.ToString(), Mwx.textBox29.Text.ToString(), Mwx.textBox30.Text.ToString(), Mwx.textBox31.Text.ToString(), Mwx.textBox32.Text.ToString(), Mwx.textBox33.Text.ToString(), Mwx.textBox34.Text.ToString(), Mwx.textBox35.Text.ToString(), Mwx.textBox36.Text.ToString() };
+            string[] gz = new string[] { Mwx.textBox27.Text, Mwx.textBox28.Text, Mwx.textBox29.Text, Mwx.textBox30.Text, Mwx.textBox31.Text, Mwx.textBox32.Text, Mwx.textBox33.Text, Mwx.textBox34.Text, Mwx.textBox35.Text, Mwx.textBox36.Text };
             s.Gijutuuriage = gokei(gz);
             //---------商品売上--------------               
-            string[] gs = new string[] { Mwx.textBox37.Text.ToString(), Mwx.textBox38.Text.ToString(), Mwx.textBox39.Text.ToString(), Mwx.textBox40.Text.ToString(), Mwx.textBox41.Text.ToString(), Mwx.textBox42.Text.ToString(), Mwx.textBox43.Text.ToString(), Mwx.textBox44.Text.ToString(), Mwx.textBox45.Text.ToString(), Mwx.textBox46.Text.ToString() };
+            string[] gs = new string[] { Mwx.textBox37.Text, Mwx.textBox38.Text, Mwx.textBox39.Text, Mwx.textBox40.Text, Mwx.textBox41.Text, Mwx.textBox42.Text, Mwx.textBox43.Text, Mwx.textBox44.Text, Mwx.textBox45.Text, Mwx.textBox46.Text };
             // gs holds unit prices and s3 holds quantities, and the two are paired by position.
             // Both arrays must stay the same length, because gokeiT indexes s3 by gs's index.
-            string[] s3 = new string[] { Mwx.textBox47.Text.ToString(), Mwx.textBox48.Text.ToString(), Mwx.textBox49.Text.ToString(), Mwx.textBox50.Text.ToString(), Mwx.textBox51.Text.ToString(), Mwx.textBox52.Text.ToString(), Mwx.textBox53.Text.ToString(), Mwx.textBox54.Text.ToString(), Mwx.textBox55.Text.ToString(), Mwx.textBox56.Text.ToString() };
+            string[] s3 = new string[] { Mwx.textBox47.Text, Mwx.textBox48.Text, Mwx.textBox49.Text, Mwx.textBox50.Text, Mwx.textBox51.Text, Mwx.textBox52.Text, Mwx.textBox53.Text, Mwx.textBox54.Text, Mwx.textBox55.Text, Mwx.textBox56.Text };
             s.Shohinuriage = gokeiT(gs, s3);
 
             try
             {
                 //---------担当者--------------
-                s.Tanto = Mwx.comboBox55.Text.ToString();
+                s.Tanto = Mwx.comboBox55.Text;
             }
             catch (Exception)
             {
@@ -67,13 +67,13 @@ namespace bps
             }
 
             //---------来店日--------------
-            s.Raitenbi = Mwx.textBox24.Text.ToString();
+            s.Raitenbi = Mwx.textBox24.Text;
 
             //---------入店時刻--------------
-            s.Nyutenjikoku = Mwx.textBoxNyuJ.Text.ToString();
+            s.Nyutenjikoku = Mwx.textBoxNyuJ.Text;
 
             Reception rc = new Reception();
-            rc.Uid = IntParser.intParse(Mwx.txtUketukeNo.Text.ToString());
+            rc.Uid = IntParser.intParse(Mwx.txtUketukeNo.Text);
             rc.SearchRc("bps.db");
             s.Gijutuchoseigaku = rc.Gijutuchoseigaku;
             s.Gijutunebikiritu = rc.Gijutunebikiritu;
@@ -94,7 +94,7 @@ namespace bps
         /// </summary>
         public string gokei(string[] st)
         {
-            return st.Select(xs => xs.ToString() != "" ? IntParser.intParse(xs) : 0).Sum().ToString();
+            return st.Select(xs => xs != "" ? IntParser.intParse(xs) : 0).Sum().ToString();
         }
         /// <summary>
         /// Sum of price times quantity at each position. Text that is not an integer is counted as
@@ -104,7 +104,7 @@ namespace bps
         {
             List<int> s2 = st2.Select((xs, index) =>
             {
-                if (xs.ToString() == "")
+                if (xs == "")
                 { return 0; }
                 else
                 {
@@ -114,7 +114,7 @@ namespace bps
             }).ToList();
             List<int> s3 = st3.Select((xs, index) =>
             {
-                if (xs.ToString() == "")
+                if (xs == "")
                 { return 0; }
                 else
                 {
@@ -157,21 +157,21 @@ namespace bps
         /// </summary>
         private void textUpdateS()
         {
-            int sa = suc(ShohinUriage.Text.ToString()); int sb = suc(Schoseigaku.Text.ToString());
-            double sc = (1 - suc(Snebikiritu.Text.ToString()) / 100.0);
+            int sa = suc(ShohinUriage.Text); int sb = suc(Schoseigaku.Text);
+            double sc = (1 - suc(Snebikiritu.Text) / 100.0);
             // Math.Round uses banker's rounding here, so an exact .5 rounds to the even neighbour.
             Sshokei.Text = Math.Round((sa - sb) * sc).ToString();
 
-            int ga = suc(GijutuUriage.Text.ToString()); int gb = suc(Gchoseigaku.Text.ToString());
-            double gc = (1 - suc(Gnebikiritu.Text.ToString()) / 100.0);
+            int ga = suc(GijutuUriage.Text); int gb = suc(Gchoseigaku.Text);
+            double gc = (1 - suc(Gnebikiritu.Text) / 100.0);
             Gshokei.Text = Math.Round((ga - gb) * gc).ToString();
 
-            double sg = suc(Sshokei.Text.ToString()) + suc(Gshokei.Text.ToString());
-            double kz = Math.Round(sg * (suc(Shohizeiritu.Text.ToString())) / 100.0);
+            double sg = suc(Sshokei.Text) + suc(Gshokei.Text);
+            double kz = Math.Round(sg * (suc(Shohizeiritu.Text)) / 100.0);
             Shohizei.Text = kz.ToString();
             UriageGokei.Text = (sg + kz).ToString();
 
-            Oturi.Text = (suc(Oazukari.Text.ToString()) - suc(UriageGokei.Text.ToString())).ToString();
+            Oturi.Text = (suc(Oazukari.Text) - suc(UriageGokei.Text)).ToString();
 
 
         }
@@ -188,7 +188,7 @@ namespace bps
         /// </summary>
         private void Shohizeiritu_KeyUp(object sender, KeyEventArgs e)
         {
-            bps.Properties.Settings.Default.Shohizei = Shohizeiritu.Text.ToString();
+            bps.Properties.Settings.Default.Shohizei = Shohizeiritu.Text;
         }
 
         private void Gchoseigaku_KeyUp(object sender, KeyEventArgs e)
@@ -224,12 +224,12 @@ namespace bps
         {
 
             Reception rc = new Reception();
-            rc.Uid = IntParser.intParse(Mwx.txtUketukeNo.Text.ToString());
-            rc.Update("bps.db", "gijutuchoseigaku", Gchoseigaku.Text.ToString());
-            rc.Update("bps.db", "gijutunebikiritu", Gnebikiritu.Text.ToString());
-            rc.Update("bps.db", "shohinchoseigaku", Schoseigaku.Text.ToString());
-            rc.Update("bps.db", "shohinnebikiritu", Snebikiritu.Text.ToString());
-            rc.Update("bps.db", "shohizeiritu", Shohizeiritu.Text.ToString());
+            rc.Uid = IntParser.intParse(Mwx.txtUketukeNo.Text);
+            rc.Update("bps.db", "gijutuchoseigaku", Gchoseigaku.Text);
+            rc.Update("bps.db", "gijutunebikiritu", Gnebikiritu.Text);
+            rc.Update("bps.db", "shohinchoseigaku", Schoseigaku.Text);
+            rc.Update("bps.db", "shohinnebikiritu", Snebikiritu.Text);
+            rc.Update("bps.db", "shohizeiritu", Shohizeiritu.Text);
             Close();
         }
     }

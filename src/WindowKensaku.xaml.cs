@@ -42,13 +42,12 @@ namespace bps
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            DateTime d=DateTime.Now;
-            datepickerEnd.Text = d.ToString("yyyy/MM/dd");
+            datepickerEnd.Text = DateTime.Now.ToString("yyyy/MM/dd");
         }
 
         private void DatepickerStart_CalendarClosed(object sender, RoutedEventArgs e)
         {
-            bps.Properties.Settings.Default.DateKensakuStart = datepickerStart.Text.ToString();
+            bps.Properties.Settings.Default.DateKensakuStart = datepickerStart.Text;
             bps.Properties.Settings.Default.Save();
         }
 
@@ -78,7 +77,7 @@ namespace bps
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show("顧客データ未登録：" + ex.Message.ToString());
+                        MessageBox.Show("顧客データ未登録：" + ex.Message);
                     }
                     break;
                 case 6://customerlist
