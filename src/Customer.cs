@@ -482,14 +482,14 @@ namespace bps
                                 {
                                     nextId = (IntParser.intParse(reader["max(id)"].ToString()) + 1).ToString();
                                 }
-                                catch (Exception ex)
+                                catch (Exception)
                                 {
                                     nextId = "1";
                                 }
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         nextId = "1";
                     }
@@ -541,7 +541,7 @@ namespace bps
                                     // string.
                                     tanjobi = DateTime.Parse(reader["tanjobi"].ToString()).ToString("yyyy/MM/dd");
                                 }
-                                catch (Exception ex)
+                                catch (Exception)
                                 {
                                     tanjobi = "";
                                 }
@@ -552,7 +552,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         MessageBox.Show("顧客データ未登録");
                     }
@@ -619,7 +619,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         MessageBox.Show("顧客データ未登録");
                     }
@@ -663,7 +663,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         MessageBox.Show("顧客または受付データ未登録");
                     }
@@ -754,7 +754,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         MessageBox.Show("顧客データ未登録");
                     }
@@ -845,7 +845,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         MessageBox.Show("顧客データ未登録");
                     }
@@ -973,7 +973,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         MessageBox.Show("顧客データが未登録です");
                     }
@@ -1038,7 +1038,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         MessageBox.Show("顧客データ未登録");
                     }
@@ -1107,7 +1107,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         MessageBox.Show("顧客データまたは受付データ未登録");
                     }

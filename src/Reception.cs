@@ -332,7 +332,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         // Any read failure, not only a missing table, ends up here. Rows read
                         // before the failure stay in the returned collection.
@@ -392,7 +392,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         MessageBox.Show("受付または顧客データ未登録");
                     }
@@ -452,7 +452,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         MessageBox.Show("受付または顧客データ未登録");
                     }
@@ -502,7 +502,7 @@ namespace bps
                                 int iAge = now.Year - dt1.Year; //年を求める
                                 if (dt1 > now.AddYears(iAge * -1)) iAge--; //年齢を求める
                                 this.nenrei = iAge.ToString();    //年齢表示
-                            }catch(Exception e)
+                            }catch (Exception)
                             {
                                 // A single space, not an empty string, marks an unknown age.
                                 this.nenrei = " ";
@@ -521,7 +521,7 @@ namespace bps
                                 DateTime dt2 = dt1.AddDays(IntParser.intParse(this.raitenyotei));
                                 this.raitenyoteibi = dt2.ToString("yyyy/MM/dd");
                             }
-                            catch(Exception e)
+                            catch (Exception)
                             {
                             }
                             this.nimotsu = reader["nimotsu"].ToString();
@@ -569,7 +569,7 @@ namespace bps
                         }
                     }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         // Any failure inside the read, including a missing column in an older
                         // table, shows this message. Fields read before the failure keep their new
@@ -604,7 +604,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                     }
                 }
@@ -643,7 +643,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                     }
                 }
@@ -681,7 +681,7 @@ namespace bps
                             }
                         }
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                     }
                 }
